@@ -1,0 +1,16 @@
+using TinyGoose.Tremble;
+using UnityEngine;
+
+namespace Code.Game.OfficeGame.Entities
+{
+    [PrefabEntity]
+    public class TestInteractableEntity : InteractableEntity
+    {
+        [SerializeField] private string testText = "Interaction";
+        
+        public override void Interact()
+        {
+            Debug.Log(testText);
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Code.Infrastructure.Audio
+{
+    public enum AudioPartition
+    {
+        Music,
+        UI,
+        SFX
+    }
+}

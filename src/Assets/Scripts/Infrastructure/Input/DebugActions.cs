@@ -1,0 +1,9 @@
+using Code.Infrastructure.Generators;
+
+namespace Code.Infrastructure.Input
+{
+    public enum DebugActions
+    {
+        ToggleBattleMode
+    }
+}
