@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Code.Game.Cleaning.Player
+{
+    public class PlayerAnimator : MonoBehaviour
+    {
+        public Animator Animator => GetComponent<Animator>();
+    }
+}

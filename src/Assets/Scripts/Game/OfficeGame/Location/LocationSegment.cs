@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Code.Game.OfficeGame.Location
+{
+    public class LocationSegment : MonoBehaviour
+    {
+        public LocationIDs locationID;
+    }
+}
