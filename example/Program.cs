@@ -1,5 +1,4 @@
 // Unity's part: scene and asset content, the first scene's object, the frame loop, the devices.
-using System.Globalization;
 using System.Reflection;
 using Code.Game.Cleaning.Player;
 using Code.Game.Gameplay.Player;
@@ -18,7 +17,6 @@ using UnityEngine.InputSystem;
 using UnityEngine.SceneManagement;
 using Object = UnityEngine.Object;
 
-CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 Content.Register();
 new GameObject().AddComponent<GameBootstrapper>();
 for (var line = "10"; line != null; line = Console.ReadLine())
@@ -33,7 +31,7 @@ for (var line = "10"; line != null; line = Console.ReadLine())
 		InputSystem.Perform(words[0], words.Length < 3 ? null : new Vector2(float.Parse(words[1]), float.Parse(words[2])));
 	var player = Object.FindObjectOfType<PlayerMovementController>().transform;
 	var camera = Object.FindObjectOfType<Camera>().transform;
-	Console.WriteLine($"player {player.position} {player.rotation.eulerAngles} camera {camera.position} {camera.rotation.eulerAngles} {Cursor.lockState}");
+	Console.WriteLine($"player {player.position} camera {camera.position} {camera.rotation.eulerAngles} {Cursor.lockState}");
 }
 
 public static class Content

@@ -6,7 +6,7 @@ public class InputActionMap
 	List<InputAction> a = [];
 	public InputActionMap(string name) => InputSystem.Maps.Add((this, name));
 	public IReadOnlyList<InputAction> actions => a;
-	public InputAction AddAction(string name) { a.Add(new(name)); return a[^1]; }
+	public InputAction AddAction(string name, string binding) { a.Add(new(name)); return a[^1]; }
 	public void Enable() => On = true;
 	public void Disable() => On = false;
 }

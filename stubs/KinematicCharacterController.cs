@@ -1,4 +1,4 @@
-// Stand-in for KinematicCharacterController: motors move by their controller's velocity, without collision; Engine.Tick runs it.
+// Stand-in for KinematicCharacterController: motors move by their controller's velocity, without collision.
 using UnityEngine;
 namespace KinematicCharacterController;
 public interface ICharacterController { void UpdateVelocity(ref Vector3 velocity, float dt); }

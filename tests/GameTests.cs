@@ -24,13 +24,12 @@ public class GameTests
 
 	[Theory]
 	[InlineData("", "Testing\nplayer (0.00, 0.00, 2.00)", "Locked")] // J1, J10
-	[InlineData("OpenMovement/Movement 0 1|60|-OpenMovement/Movement|60", "(0.00, 0.00, 6.92)", "(0.00, 0.00, 7.00)")]
-	[InlineData("OpenMovement/Watchment 900 -9000|1|-OpenMovement/Watchment|OpenMovement/Movement 0 1|61", "(5.00, 0.00, 2.00)", "(80.00, 90")]
-	[InlineData("OpenMovement/Movement 0 1|30|Debug/ToggleBattleMode|60|OpenMovement/Movement 1 0|60|Debug/ToggleBattleMode|2",
-		"BattleState\nplayer (0.00, 0.00, 4.50)", "Exited TestMiniOffice\nplayer (0.00, 0.00, 14.50)", "Testing\nplayer (0.00, 0.00, 14.50)")]
+	[InlineData("OpenMovement/Watchment 900 -9000|1|-OpenMovement/Watchment|OpenMovement/Movement 0 1|60|-OpenMovement/Movement|60",
+		"(4.92, 0.00, 2.00)", "(5.00, 0.00, 2.00)", "(80.00, 90")]
+	[InlineData("OpenMovement/Movement 0 1|30|Debug/ToggleBattleMode|60|OpenMovement/Movement 1 0|60|Debug/ToggleBattleMode|2|OpenMovement/Movement 0 -1|330",
+		"BattleState\nplayer (0.00, 0.00, 4.50)", "Exited TestMiniOffice\nplayer (0.00, 0.00, 14.50)", "Testing\nplayer (0.00, 0.00, 14.50)", "Entered TestOffice\nExited TestOffice")]
 	[InlineData("Debug/ToggleBattleMode|BattleMode/Movement 0 -1|30|120|BattleMode/Watchment 300 0|1|-BattleMode/Watchment|15",
 		"camera (0.00, 0.00, -6.00)", "(0.00, 0.00, -18.74)", "(-1.83, 0.00, -20.66) (0.00, 30")]
-	[InlineData("Debug/ToggleBattleMode|1|Debug/ToggleBattleMode|OpenMovement/Movement 0 -1|180", "Entered TestOffice\nExited TestOffice")]
 	public void PlaysFromTheStart(string input, params string[] expected)
 	{
 		var game = Process.Start(new ProcessStartInfo(AppContext.BaseDirectory + "Example") { RedirectStandardInput = true, RedirectStandardOutput = true });
@@ -74,6 +73,7 @@ public class GameTests
 		Assert.Equal("SFXDistant SFX", source.clip.name + " " + source.outputAudioMixerGroup.name);
 		Run(62);
 		Assert.Same(source, pool.GetSource(AudioSourceType.Full3D));
+		((IAudioService)audio).PlayRepeatedly(AudioPartition.SFX, 0, AudioGroupType.Music);
 		var cancellation = new CancellationTokenSource();
 		audio.PlayRepeatedly(AudioPartition.SFX, 0, AudioGroupType.Music, Vector3.zero, AudioSourceType.Full3D, source, cancellation);
 		audio.ChangeGroupVolume(AudioGroupType.Music, 0.1f, 1f, () => audio.ApplyParameter("MusicVolume", 0f, 1f, null, cancellation), null);
@@ -81,6 +81,6 @@ public class GameTests
 		Assert.True(source.isPlaying);
 		audio.CancelMusic(AudioPartition.SFX, 0);
 		Run(30);
-		Assert.True(!source.isPlaying && Addressables.LoadAssetAsync<AudioMixer>("AudioMixer").Result.GetFloat("MusicVolume", out float volume) && volume > -12f && volume < -8f);
+		Assert.True(!source.isPlaying && pool.GetSource(AudioSourceType.NoBlend).loop && Addressables.LoadAssetAsync<AudioMixer>("AudioMixer").Result.GetFloat("MusicVolume", out float volume) && volume > -12f && volume < -8f);
 	}
 }

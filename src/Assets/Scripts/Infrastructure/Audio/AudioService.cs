@@ -31,7 +31,12 @@ namespace Code.Infrastructure.Audio
 
         public UniTaskVoid PlayOneShot(AudioPartition partition, int id, AudioGroupType group, Transform parent, AudioSourceType type, AudioSource source) => Play(partition, id, group, parent.position, type, source, false, null);
 
-        public UniTaskVoid PlayRepeatedly(AudioPartition partition, int id, AudioGroupType group, Vector3 position, AudioSourceType type, AudioSource source, CancellationTokenSource cts) => Play(partition, id, group, position, type, source, false, _music[(partition, id)] = cts ?? new CancellationTokenSource());
+        public UniTaskVoid PlayRepeatedly(AudioPartition partition, int id, AudioGroupType group, Vector3 position, AudioSourceType type, AudioSource source, CancellationTokenSource cts)
+        {
+            if (_music.Remove((partition, id), out var playing) && playing != cts)
+                playing.Cancel();
+            return Play(partition, id, group, position, type, source, false, _music[(partition, id)] = cts ?? new CancellationTokenSource());
+        }
 
         public UniTaskVoid PlayRepeatedly(AudioPartition partition, int id, AudioGroupType group, Transform parent, AudioSourceType type, AudioSource source, CancellationTokenSource cts) => PlayRepeatedly(partition, id, group, parent.position, type, source, cts);
 

@@ -14,7 +14,7 @@ namespace Code.Infrastructure.Input
             {
                 _maps[mapping] = new InputActionMap(mapping.ToString());
                 foreach (string action in Enum.GetNames(GetType().Assembly.GetType($"{GetType().Namespace}.{mapping}Actions")))
-                    _maps[mapping].AddAction(action);
+                    _maps[mapping].AddAction(action, binding: action switch { "Movement" => "<Gamepad>/leftStick", "Watchment" => "<Mouse>/delta", _ => "<Keyboard>/tab" });
             }
         }
 

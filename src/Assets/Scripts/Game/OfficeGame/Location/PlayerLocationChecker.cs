@@ -33,7 +33,6 @@ namespace Code.Game.OfficeGame.Location
                 return;
             
             (_previousSegment, _currentSegment) = (_currentSegment, _previousSegment);
-            _currentSegment = segment.segment;
         }
     }
 }

@@ -10,7 +10,7 @@ namespace Code.OfficeGame.BattleMode.Timeline
     {
         public async UniTaskVoid RunBattleLoopAsync(List<EntityTimelineActor> entities, CancellationToken token)
         {
-            while (!token.IsCancellationRequested)
+            while (!token.IsCancellationRequested && entities.Count > 0)
             {
                 foreach (EntityTimelineActor entity in entities)
                 {
