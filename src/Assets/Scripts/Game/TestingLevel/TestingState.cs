@@ -62,7 +62,7 @@ namespace Code.Game.TestingLevel
             KinematicCharacterMotor playerKinematicCharacterMotor = player.GetComponent<KinematicCharacterMotor>();
             PlayerMovementController playerMovementController = player.GetComponent<PlayerMovementController>();
             PlayerControlsProvider playerControlsProvider = player.GetComponent<PlayerControlsProvider>();
-            PlayerAnimator playerAnimatorProvider = player.GetComponent<PlayerAnimator>();
+            PlayerAnimator playerAnimator = player.GetComponent<PlayerAnimator>();
             PlayerTimelineActor playerTimelineActor = player.GetComponent<PlayerTimelineActor>();
 
             playerMovementController.Freeze = true;
@@ -76,7 +76,7 @@ namespace Code.Game.TestingLevel
                     builder.RegisterValue(playerKinematicCharacterMotor);
                     builder.RegisterValue(playerMovementController);
                     builder.RegisterValue(playerControlsProvider);
-                    builder.RegisterValue(playerAnimatorProvider);
+                    builder.RegisterValue(playerAnimator);
                     builder.RegisterValue(playerTimelineActor);
                 }),
                 Context.SceneLoader.LoadSceneAsync(SceneId.FirstTestingSegment, LoadSceneMode.Additive),

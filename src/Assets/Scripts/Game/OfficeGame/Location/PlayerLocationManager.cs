@@ -22,7 +22,7 @@ namespace Code.Game.OfficeGame.Location
     {
         private ISceneLoader _sceneLoader;
         
-        public PlayerLocationManager(ISceneLoader sceneLoader, KinematicCharacterMotor kinematicCharacterController)
+        public PlayerLocationManager(ISceneLoader sceneLoader, KinematicCharacterMotor kinematicCharacterMotor)
         {
             _sceneLoader = sceneLoader;
             
@@ -34,7 +34,7 @@ namespace Code.Game.OfficeGame.Location
             };
             
             _sceneLoader.LoadSceneAsync((SceneId)lastPositionData.LocationID, LoadSceneMode.Additive);
-            kinematicCharacterController.SetPositionAndRotation(lastPositionData.Position, lastPositionData.Rotation);
+            kinematicCharacterMotor.SetPositionAndRotation(lastPositionData.Position, lastPositionData.Rotation);
         }
     }
 }
