@@ -23,7 +23,7 @@ public class GameTests
 	}
 
 	[Theory]
-	[InlineData("", "Testing\nplayer (0.00, 0.00, 2.00)", "Locked")] // J1, J10
+	[InlineData("", "Testing\nplayer (0.00, 0.00, 2.00)", "Locked")]
 	[InlineData("OpenMovement/Watchment 900 -9000|1|-OpenMovement/Watchment|OpenMovement/Movement 0 1|60|-OpenMovement/Movement|60",
 		"(4.92, 0.00, 2.00)", "(5.00, 0.00, 2.00)", "(80.00, 90")]
 	[InlineData("OpenMovement/Movement 0 1|30|Debug/ToggleBattleMode|60|OpenMovement/Movement 1 0|60|Debug/ToggleBattleMode|2|OpenMovement/Movement 0 -1|330",
